@@ -104,7 +104,7 @@ namespace DevExpress.XtraScheduler
 
         private List<TimeScale> EnabledScales => TimelineView.Scales.Where(scale => scale.Enabled).ToList();
 
-        internal int HeaderHeight => Math.Max(1, EnabledScales.Count) * RowHeight;
+        internal int HeaderHeight => Math.Max(1, TimelineView.Scales.Count(scale => scale.Enabled)) * RowHeight;
 
         /// <summary>The x of a time: whole cells of the finest enabled scale from Start, then the part of a cell.</summary>
         private int X(TimeScale finest, DateTime time)
