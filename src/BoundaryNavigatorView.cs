@@ -436,11 +436,11 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
             IReportingView reportView = _presenter.WorkItem.RootWorkItem.Services.Get<IReportingView>() ??
                                         _presenter.WorkItem.RootWorkItem.Services.AddNew<ReportingView, IReportingView>();
 
-            reportView.ShowDialog();
-
             reportView.SelectTemplate("Boundary conditions");
             reportView.TemplateEditing = false;
             reportView.ReportFileName = fileName;
+
+            reportView.ShowDialog();
         }
 
         private void InitializeComponent()

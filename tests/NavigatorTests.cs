@@ -176,18 +176,25 @@ namespace LANNOLOR.Amelia.Tests
         [Fact]
         public void ReportShowsTheBoundariesEachTime()
         {
+            // The report view is modal: a timer records what it shows, then closes it.
+            var shown = new List<object>();
+            var closer = new Timer { Interval = 50 };
+            closer.Tick += (sender, e) =>
+            {
+                closer.Stop();
+                var reportView = (Form)shell.RootWorkItem.Services.Get<IReportingView>();
+                shown.AddRange(new object[] { reportView, shell.RootWorkItem.Services.Get<IReportingEngine>(), reportView.Controls[0].Text });
+                reportView.Close();
+            };
+            closer.Start();
             StatusButton("Report").PerformClick();
-            var reportView = (Form)shell.RootWorkItem.Services.Get<IReportingView>();
-            IReportingEngine engine = shell.RootWorkItem.Services.Get<IReportingEngine>();
-            Assert.True(reportView.Visible);
-            Assert.Equal(new[] { "Boundary conditions", "B1\tConstant", "B2\tSeries", "B3\tMissing series", "B4\tAlways" },
-                reportView.Controls[0].Text.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            closer.Start();
+            StatusButton("Report").PerformClick();
 
-            reportView.Close();
-            StatusButton("Report").PerformClick();
-            Assert.True(reportView.Visible);
-            Assert.Same(reportView, shell.RootWorkItem.Services.Get<IReportingView>());
-            Assert.Same(engine, shell.RootWorkItem.Services.Get<IReportingEngine>());
+            Assert.Equal(6, shown.Count);
+            Assert.Equal(new[] { "Boundary conditions", "B1\tConstant", "B2\tSeries", "B3\tMissing series", "B4\tAlways" },
+                ((string)shown[2]).Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries));
+            Assert.Equal(shown.Take(3), shown.Skip(3));
         }
 
         [Fact]

@@ -39,7 +39,7 @@ namespace LANNOLOR.Amelia.Tools.Reporting.Interface
 
     public interface IReportingView
     {
-        /// <summary>Shows the view and returns at once.</summary>
+        /// <summary>Shows the view modally: returns when the user closes it.</summary>
         void ShowDialog();
 
         void SelectTemplate(string name);
@@ -80,7 +80,7 @@ namespace LANNOLOR.Amelia.Tools.ReportingEngine
 
 namespace LANNOLOR.Amelia.Tools.ReportingUI
 {
-    /// <summary>A window showing a report's text; closing it only hides it, so it can be shown again.</summary>
+    /// <summary>A modal window showing a report's text; closing a modal window only hides it, so it can be shown again.</summary>
     public class ReportingView : Form, IReportingView
     {
         private readonly TextBox report = new TextBox
@@ -101,7 +101,7 @@ namespace LANNOLOR.Amelia.Tools.ReportingUI
             Controls.Add(report);
         }
 
-        void IReportingView.ShowDialog() => Show();
+        void IReportingView.ShowDialog() => ShowDialog();
 
         public void SelectTemplate(string name) => Text = "Report - " + name;
 
@@ -119,16 +119,6 @@ namespace LANNOLOR.Amelia.Tools.ReportingUI
                 reportFileName = value;
                 report.Text = File.ReadAllText(value);
             }
-        }
-
-        protected override void OnFormClosing(FormClosingEventArgs e)
-        {
-            if (e.CloseReason == CloseReason.UserClosing)
-            {
-                e.Cancel = true;
-                Hide();
-            }
-            base.OnFormClosing(e);
         }
     }
 }
