@@ -43,7 +43,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
 
         public bool IsConcernedTable(string table)
         {
-            return false || table == "msm_BBoundary" || table == "msm_WQBoundaryProperties" || table == "msm_RRProject" || table == "msm_HDProject";
+            return table == "msm_BBoundary" || table == "msm_WQBoundaryProperties" || table == "msm_RRProject" || table == "msm_HDProject";
         }
 
         /// <summary>
@@ -51,7 +51,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
         /// </summary>
         public bool IsBigAction(DbAction dba)
         {
-            return false || dba == DbAction.Update || dba == DbAction.Insert || dba == DbAction.Synchronize|| dba == DbAction.Delete || dba == DbAction.Clear;
+            return dba == DbAction.Update || dba == DbAction.Insert || dba == DbAction.Synchronize|| dba == DbAction.Delete || dba == DbAction.Clear;
         }
 
         /// <summary>
@@ -115,7 +115,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
             }
 
             // Compares the span with multiples of lowerScaleLength; e.g. with 24 a 200-day span
-            // exceeds 30 * 24 = 720 days? No, but exceeds 7 * 24 = 168, so the scale is 2.
+            // is under 30 * 24 = 720 days but over 7 * 24 = 168, so the scale is 2.
             startScale = totalDays > 30 * lowerScaleLength ? 1 : totalDays > 7 * lowerScaleLength ? 2 : totalDays > lowerScaleLength ? 3 : totalDays > lowerScaleLength * 6.0 / 24 ? 4 : totalDays > lowerScaleLength * 1.0 / 24 ? 5 : totalDays > lowerScaleLength * 15.0 / 1440 ? 6 : 7;
 
             // An empty or inverted span, such as the MaxValue/MinValue start when no task had
