@@ -128,7 +128,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
                     // call.
                     this.MuidBndNew4Wqp = muidCrr;
                 }
-                else if (mNodes.Contains((int)trow["id"]))
+                else if (mNodes.Contains(nodeId))
                 {
                     trow["ParentId"] = nParent;
 
@@ -221,26 +221,26 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
 
                 // Simulation rows take ids -2, -3 and so on, decremented before each insert, so
                 // they never meet boundary ids or OrphanWqId.
-                BoundaryDataAdapter.CrrId = -1;
+                BoundaryDataAdapter.CrrId = BoundaryDataAdapter.OrphanWqId;
 
-                var strRunoff = "runoff simulation";
+                var simType = "runoff simulation";
                 var muidAndRows = this.SimRunoffTable.GetMuidAndFieldsWhereOrder(this.ConcernedRRProjectFields, null, "MUID", true);
                 foreach (var kvs in muidAndRows)
                 {
                     BoundaryDataAdapter.CrrId--;
 
-                    this.InsertTreeSim(tableTree, kvs.Key, strRunoff, kvs.Value);
+                    this.InsertTreeSim(tableTree, kvs.Key, simType, kvs.Value);
 
                     this.InsertTaskSim(tableTask, kvs.Key, kvs.Value);
                 }
 
-                strRunoff = "HD simulation";
+                simType = "HD simulation";
                 muidAndRows = this.SimHDTable.GetMuidAndFieldsWhereOrder(this.ConcernedHDProjectFields, null, "MUID", true);
                 foreach (var kvs in muidAndRows)
                 {
                     BoundaryDataAdapter.CrrId--;
 
-                    this.InsertTreeSim(tableTree, kvs.Key, strRunoff, kvs.Value);
+                    this.InsertTreeSim(tableTree, kvs.Key, simType, kvs.Value);
 
                     this.InsertTaskSim(tableTask, kvs.Key, kvs.Value);
                 }
@@ -459,7 +459,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
         }
         protected IDictionary<string, List<object>> GetAllBoundaries()
         {
-            var rows = ((IMUTable)this.BndTable).GetMuidAndFieldsWhereOrder(ConcernedBoundariesFields, null, null, true);
+            var rows = this.BndTable.GetMuidAndFieldsWhereOrder(ConcernedBoundariesFields, null, null, true);
 
             ReSorted(rows, 0);
 
