@@ -133,7 +133,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
 
             int? id = node.GetValue(colId) as int?;
 
-            if(id == -1)
+            if(id == BoundaryDataAdapter.OrphanWqId)
             {
                 return;
             }
@@ -148,7 +148,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
             List<string> eventData = new List<string>();
             // The editor type is chosen by the clicked row's id, even when the node below becomes
             // its parent. A null id fails both tests and opens the boundary condition editor.
-            eventData.Add(id < -1 ? "HDSimulationEditorView" : "HdBoundaryConditionEditorView");
+            eventData.Add(id < BoundaryDataAdapter.OrphanWqId ? "HDSimulationEditorView" : "HdBoundaryConditionEditorView");
             eventData.Add(node.GetValue(colBndId).ToString());
 
             _presenter.WorkItem.EventTopics["topic://MouseModule/CsEditorViewsActive"].Fire(this, new DataEventArgs<List<string>>(eventData), _presenter.WorkItem, PublicationScope.Global);
@@ -163,7 +163,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
             eventData[0] = "WaterQualityPropertiesEditor";
             // The water-quality editor gets the child's BoundaryMuid minus its first five
             // characters, so a shorter value throws here.
-            eventData[1] = node.GetValue(colBndId).ToString().Remove(0, "     ".Length);
+            eventData[1] = node.GetValue(colBndId).ToString().Remove(0, BoundaryDataAdapter.IndentSpace.Length);
 
             _presenter.WorkItem.EventTopics["topic://MouseModule/CsEditorViewsActive"].Fire(this, new DataEventArgs<List<string>>(eventData), _presenter.WorkItem, PublicationScope.Global);
         }
@@ -181,11 +181,11 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
 
             // An id of -1 marks a row drawn in red that opens no editor; ids below -1 get a shaded
             // background.
-            if(-1 == id)
+            if(BoundaryDataAdapter.OrphanWqId == id)
             {
                 e.Appearance.ForeColor = Color.Red;
             }
-            else if(id < -1)
+            else if(id < BoundaryDataAdapter.OrphanWqId)
             {
                 e.Appearance.BackColor = Color.GhostWhite;
             }
@@ -201,7 +201,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
 
                 // The Apply check box appears only on top-level rows with an id above -1; a null
                 // id fails this test and keeps the default editor.
-                if(level == 0 && -1 < id)
+                if(level == 0 && BoundaryDataAdapter.OrphanWqId < id)
                 {
                     e.RepositoryItem = repositoryItemCheckEdit1;
                 }
@@ -234,7 +234,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
             schedulerControl1.Start = sStart;
         }
 
-        private void ResourcesTreeModule_Load(object sender, EventArgs e)
+        private void BoundaryNavigatorView_Load(object sender, EventArgs e)
         {
             // The ProjectOpened and DbTableSynchronizing handlers return until the presenter
             // reports ViewReady, so the first fill happens here.
@@ -885,7 +885,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
             this.Controls.Add(this.barDockControlTop);
             this.Name = "BoundaryNavigatorView";
             this.Size = new Size(1100, 438);
-            this.Load += new EventHandler(this.ResourcesTreeModule_Load);
+            this.Load += new EventHandler(this.BoundaryNavigatorView_Load);
             ((ISupportInitialize)(this.repositoryItemCheckEdit1)).EndInit();
             ((ISupportInitialize)(this.splitContainerControl1)).EndInit();
             this.splitContainerControl1.ResumeLayout(false);
