@@ -214,8 +214,8 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
                 {
                     var crow = tableTree.NewBoundaryTreeRow();
                     crow.Id = BoundaryDataAdapter.OrphanWqId;
-                    crow.BoundaryMuid = Resources.OrphanWqComponentBndHeander;
-                    crow.BoundaryType = Resources.OrphanWqComponentBndHeander;
+                    crow.BoundaryMuid = Resources.OrphanWqComponentBndHeader;
+                    crow.BoundaryType = Resources.OrphanWqComponentBndHeader;
                     tableTree.Rows.Add(crow);
                 }
 

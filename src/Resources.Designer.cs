@@ -24,7 +24,7 @@ namespace LANNOLOR.Amelia.Tools.BoundaryNavigator
         internal static string BoundaryNavigatorDlgCap => ResourceManager.GetString("BoundaryNavigatorDlgCap", Culture);
 
         /// <summary>The header row of water-quality components whose boundary is missing.</summary>
-        internal static string OrphanWqComponentBndHeander => ResourceManager.GetString("OrphanWqComponentBndHeander", Culture);
+        internal static string OrphanWqComponentBndHeader => ResourceManager.GetString("OrphanWqComponentBndHeader", Culture);
 
         internal static string colbndCaptionType => ResourceManager.GetString("colbndCaptionType", Culture);
 
